@@ -167,7 +167,10 @@ namespace Visa
                 case "WAV:PRE":
                 case "WAV:DATA":
                 case "WAV:REC":
-                    Refresh();
+                    if (key != "WAV:DATA")
+                    {
+                        Refresh(); // the data that follows a preamble is that acquisition's
+                    }
                     int channel = Short(argument ?? settings["WAV:SOUR"]) == "CHAN2" ? 1 : 0;
                     if (records[channel] == null)
                     {
