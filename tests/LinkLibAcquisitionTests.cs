@@ -95,8 +95,20 @@ namespace Tests
         {
             var scope = Open();
             Assert.True(scope.GetTriggerStatus());
+            // Sweep NORMAL above the signal: the single acquisition's wait runs out untriggered.
+            scope.SetTriggerModifier("NORM");
+            scope.SetTriggerLevel(2);
+            Assert.True(scope.SetMeasurmentsRun());
+            Assert.False(scope.GetTriggerStatus());
+            scope.SetTriggerModifier("AUTO");
+            Assert.False(scope.GetTriggerStatus());
+            // Sweep NORMAL above the signal since power-on: the power-on record, untriggered.
+            scope.Close();
+            scope = Open();
+            scope.SetTriggerModifier("NORM");
             scope.SetTriggerLevel(2);
             Assert.False(scope.GetTriggerStatus());
+            Assert.Equal(1, Fetch(0).Max(), 0.01);
         }
 
         [Fact]

@@ -223,6 +223,7 @@ namespace Visa
                 Write(":CHAN" + n + ":BWL 0");
             }
             runState = "RUN";
+            Acquire(); // in sweep AUTO, so a record is held from power-on
         }
 
         private double Number(string key)

@@ -117,6 +117,7 @@ namespace Agilent.SeriesU2xxx.Scope.Generic
             {
                 if (watch.ElapsedMilliseconds > timeoutMs)
                 {
+                    _ = Trigger.State.ValueHW; // nothing was loaded: the copy follows the instrument's state
                     return -1;
                 }
                 Thread.Sleep(10);
