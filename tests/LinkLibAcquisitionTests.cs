@@ -88,6 +88,15 @@ namespace Tests
             Assert.Equal(1, scope.GetChannelOffset(0));
             Assert.Equal(0.0004, scope.GetAcquisitionTimePerRecord(), 1e-12);
             Assert.Equal(1, scope.GetTriggerLevel());
+            // AC coupled: sized to the sine around 0 V that the channel sees.
+            scope.Close();
+            scope = Open("SINE,1000,0.5,2,0");
+            scope.SetChannelCoupling("AC", 0);
+            Assert.True(scope.SetMeasurementsAutoSetup());
+            Assert.Equal(0, scope.GetChannelOffset(0));
+            Assert.Equal(0, scope.GetTriggerLevel());
+            Assert.Equal(1, scope.GetMeasurementFetchWaveformMeasurement("VPP", 0), 0.05);
+            Assert.True(scope.GetTriggerStatus());
         }
 
         [Fact]

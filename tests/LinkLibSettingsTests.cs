@@ -308,11 +308,15 @@ namespace Tests
         public void ServiceRequestRegistersAndClear()
         {
             var scope = Open();
+            Assert.Equal(0, scope.GetRegister("*SRE?"));
+            Assert.Equal(0, scope.GetRegister(":STAT:OPER:COND?"));
+            Assert.Equal(0, scope.GetRegister(":STAT:QUES:ENAB?"));
+            Assert.Equal(0, scope.Read_STB());
             Assert.True(scope.SetConfigureServiceRequest("*SRE 32"));
             Assert.Equal(32, scope.GetRegister("*SRE?"));
             Assert.True(scope.SetRegister(":STATus:OPERation:ENABle 5"));
             Assert.Equal(5, scope.GetRegister("stat:oper:enab?"));
-            scope.GetRegister(":BOGus?");
+            Assert.Equal(-999, scope.GetRegister(":BOGus?"));
             Assert.True(scope.Clear());
             Assert.Equal(0, scope.Read_STB());
             Assert.Equal("+0,\"No error\"", scope.GetErrorQuery());

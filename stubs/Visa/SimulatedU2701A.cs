@@ -188,8 +188,12 @@ namespace Visa
                 default:
                     if (!settings.TryGetValue(key, out answer))
                     {
-                        Fail(-113, "Undefined header");
-                        return;
+                        if (key != "*SRE" && !key.StartsWith("STAT:"))
+                        {
+                            Fail(-113, "Undefined header");
+                            return;
+                        }
+                        answer = "0"; // a status register reads 0 until it is written
                     }
                     answer = answer.ToUpperInvariant();
                     break;
@@ -241,8 +245,16 @@ namespace Visa
             {
                 return 0;
             }
+            return signal.At(time) - (signal.Dc - Dc(channel));
+        }
+
+        /// <summary>
+        /// The dc that a channel sees of its signal: none when it is AC coupled.
+        /// </summary>
+        private double Dc(int channel)
+        {
             bool ac = settings["CHAN" + (channel + 1) + ":COUP"].ToUpperInvariant() == "AC";
-            return signal.At(time) - (ac ? signal.Dc : 0);
+            return ac ? 0 : signals[channel].Dc;
         }
 
         /// <summary>
@@ -347,12 +359,12 @@ namespace Visa
                 double scale = VoltSteps.FirstOrDefault(step => signal.Amplitude <= step * 127 / CodesPerDivision);
                 Write(prefix + ":DISP 1");
                 Write(prefix + ":SCAL " + (scale > 0 ? scale : VoltSteps.Last()).ToString("R", Inv));
-                Write(prefix + ":OFFS " + signal.Dc.ToString("R", Inv));
+                Write(prefix + ":OFFS " + Dc(channel).ToString("R", Inv));
                 if (first)
                 {
                     Write(":TIM:SCAL " + (0.2 / signal.Frequency).ToString("R", Inv));
                     Write(":TRIG:SOUR CHAN" + (channel + 1));
-                    Write(":TRIG:LEV " + signal.Dc.ToString("R", Inv));
+                    Write(":TRIG:LEV " + Dc(channel).ToString("R", Inv));
                     first = false;
                 }
             }
