@@ -62,6 +62,7 @@ namespace Visa
         /// </summary>
         public void Write(string command)
         {
+            Output.Clear(); // a new message discards a response that was not read
             command = command.Trim();
             int space = command.IndexOf(' ');
             string header = space < 0 ? command : command.Substring(0, space);
