@@ -27,12 +27,15 @@ namespace Tests
             scope.SetChannelCoupling("AC", 0);
             scope.SetTriggerContinuous("NORMAL");
             Assert.True(scope.SetRange(0, 4));
+            scope.SetChannelEnable(1, true);
             Assert.True(scope.Reset());
             Assert.Equal("DC", scope.GetChannelCoupling(0));
             Assert.Equal("AUTO", scope.GetTriggerContinuous());
             Assert.Equal(1, scope.GetChannelEnable(0));
+            Assert.Equal(0, scope.GetChannelEnable(1));
 
             Assert.True(scope.SetRange(0, 4));
+            scope.SetChannelEnable(0, false);
             scope.SetProbeAttenuation(10, 0);
             scope.SetAcquisitionType("PEAK");
             Assert.True(scope.Preset());
@@ -40,6 +43,7 @@ namespace Tests
             Assert.Equal(1, scope.GetProbeAttenuation(0));
             Assert.Equal("NORMAL", scope.GetAcquisitionType());
             Assert.Equal("POSITIVE", scope.GetTriggerEdgeSlope());
+            Assert.Equal(1, scope.GetChannelEnable(0));
         }
 
         [Fact]
@@ -183,6 +187,10 @@ namespace Tests
             Assert.Equal("WIDTH", scope.GetTriggerType());
             Assert.True(scope.SetTriggerType("GLITCH"));
             Assert.Equal("GLITCH", scope.GetTriggerType());
+            // A reset leaves the edge trigger, whatever type was set before it.
+            scope.SetTriggerType("WIDTH");
+            scope.Reset();
+            Assert.Equal("EDGE", scope.GetTriggerType());
         }
 
         [Fact]
@@ -214,6 +222,8 @@ namespace Tests
             var scope = Open();
             Assert.Equal("FIE1", scope.GetTriggerTvEvent());
             Assert.True(scope.SetTriggerTvEvent("LFI2"));
+            Assert.Equal("LFI2", scope.GetTriggerTvEvent());
+            Assert.True(scope.SetRegister(":TRIGger:TV:MODE FIELD2LINENUMBER"));
             Assert.Equal("LFI2", scope.GetTriggerTvEvent());
             Assert.True(scope.SetTriggerTvLineNumber(100));
             Assert.Equal(100, scope.GetTriggerTvLineNumber());
@@ -315,6 +325,8 @@ namespace Tests
             Assert.True(scope.SetConfigureServiceRequest("*SRE 32"));
             Assert.Equal(32, scope.GetRegister("*SRE?"));
             Assert.True(scope.SetRegister(":STATus:OPERation:ENABle 5"));
+            // A query sent as a command: its answer, left unread, is not read as the next one.
+            Assert.True(scope.SetConfigureServiceRequest("*SRE?"));
             Assert.Equal(5, scope.GetRegister("stat:oper:enab?"));
             Assert.Equal(-999, scope.GetRegister(":BOGus?"));
             Assert.True(scope.Clear());

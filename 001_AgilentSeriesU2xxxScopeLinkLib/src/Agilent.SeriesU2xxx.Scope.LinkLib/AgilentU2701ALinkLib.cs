@@ -77,6 +77,7 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
                 AgSc.Reset();
                 AgSc.Channels[0].activate();
                 ChannelEnabled[0] = true;
+                ChannelEnabled[1] = AgSc.Channels[1].State;
                 return true;
             }
             catch (Exception e)
@@ -949,7 +950,7 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
             {
                 string TMode = AgSc.Trigger.Mode.ValueHW.ToUpper();
                 if (TMode == "GLIT") TMode = "GLITCH";
-                if (TriggerWidthGlitchTF) TMode = "WIDTH";
+                if (TriggerWidthGlitchTF && TMode == "GLITCH") TMode = "WIDTH";
                 return TMode;
             }
             catch (Exception e)
@@ -1176,7 +1177,7 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
                         event_s = "ALIN";
                     else if (event_s == "FIELD1LINENUMBER" || event_s == "LFI1")
                         event_s = "LFI1";
-                    else if (event_s == "FIELD3LINENUMBER" || event_s == "LFI2")
+                    else if (event_s == "FIELD2LINENUMBER" || event_s == "LFI2")
                         event_s = "LFI2";
                     else
                         return false;
@@ -1217,7 +1218,7 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
                     event_s = "ALIN";
                 else if (event_s == "FIELD1LINENUMBER" || event_s == "LFI1")
                     event_s = "LFI1";
-                else if (event_s == "FIELD3LINENUMBER" || event_s == "LFI2")
+                else if (event_s == "FIELD2LINENUMBER" || event_s == "LFI2")
                     event_s = "LFI2";
                 else
                     return null;
@@ -2573,6 +2574,8 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
             try
             {
                 AgSc.ScpiIO.Send(":PRES");
+                ChannelEnabled[0] = AgSc.Channels[0].State;
+                ChannelEnabled[1] = AgSc.Channels[1].State;
                 return true;
             }
             catch (Exception e)
