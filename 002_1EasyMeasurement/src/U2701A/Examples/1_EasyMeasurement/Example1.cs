@@ -51,7 +51,7 @@ namespace Example1
 					Console.WriteLine(theWaveform[iWaveform]);
 				}
 
-				ReadInstruemtError(agDrvr);
+				ReadInstrumentError(agDrvr);
 			}
 			catch (Exception ex)
 			{
@@ -72,21 +72,17 @@ namespace Example1
 			Console.ReadLine();
 		}
 
-		public static void ReadInstruemtError(Ivi.Driver.Interop.IIviDriver agDrvr)
+		public static void ReadInstrumentError(Ivi.Driver.Interop.IIviDriver agDrvr)
 		{
 			//'Read Instrument Errors until none remain
-			object errNum = 999;
-			object errMsg = null;
+			int errNum = 999;
+			string errMsg = null;
 
 			Console.WriteLine("");
-			while ((int)errNum != 0)
+			while (errNum != 0)
 			{
 				//'Query Instrument for Next Error
-				int errNumTemp = Convert.ToInt32(errNum);
-				string errMsgTemp = Convert.ToString(errMsg);
-				agDrvr.Utility.ErrorQuery(ref errNumTemp, ref errMsgTemp);
-				errMsg = errMsgTemp;
-				errNum = errNumTemp;
+				agDrvr.Utility.ErrorQuery(ref errNum, ref errMsg);
 
 				//'Display Error Info
 				Console.WriteLine("ErrorQuery       : {0}, {1}", errNum, errMsg);
