@@ -311,7 +311,7 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
             {
                 if (Channel == 0 | Channel == 1 | Channel == 2)
                 {
-                    return ChannelEnabled[Channel] ? (1) : (0);
+                    return ChannelEnabled[Channel] ? 1 : 0;
                 }
                 else
                 {
@@ -1378,7 +1378,6 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
                         if (OffsetGet <= Offset && Offset <= OffsetSet)
                         {
                             AgSc.Channels[Channel].setVOffset(Offset);
-                            double VSOCSetValue = AgSc.Channels[Channel].VOffset.Value;
                             return true;
                         }
                         else
@@ -1484,7 +1483,7 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
             double SampleRate = -9999;
             try
             {
-                SampleRate = Convert.ToDouble((AgSc.Acquisition.SampleRate.ToString("00000.0000000000")));
+                SampleRate = Convert.ToDouble(AgSc.Acquisition.SampleRate.ToString("00000.0000000000"));
             }
             catch (Exception e)
             {
@@ -1790,7 +1789,6 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
             try
             {
                 Interfaces.IMeasurement Meas = null;
-                double time = 0;
                 int oper;
                 AgSc.Single();
                 oper = AgSc.loadWaveformSingle(MaxTimeMilliseconds); // 5000 ms is MS timeout value.
@@ -1811,14 +1809,12 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
                         if (Channel == 0 || Channel == 1)
                         {
                             Meas = AgSc.Channels[Channel].getMeasurement(MeasurementType);
-                            time = Meas.Value;
-                            return time;
+                            return Meas.Value;
                         }
                         else if (Channel == 2)
                         {
                             Meas = AgSc.MathChannel.getMeasurement(MeasurementType);
-                            time = Meas.Value;
-                            return time;
+                            return Meas.Value;
                         }
                         else
                             throw new Exception("Invalid Channel");
@@ -2472,8 +2468,7 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
         {
             try
             {
-                int flag = AgSc.SYS.opc();
-                return flag;
+                return AgSc.SYS.opc();
             }
             catch (Exception e)
             {
@@ -2534,8 +2529,7 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
         {
             try
             {
-                int flag = int.Parse(AgSc.ScpiIO.Query(Query));
-                return flag;
+                return int.Parse(AgSc.ScpiIO.Query(Query));
             }
             catch (Exception e)
             {
@@ -2593,8 +2587,7 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
         {
             try
             {
-                short flag = AgSc.SYS.readSTB();
-                return flag;
+                return AgSc.SYS.readSTB();
             }
             catch (Exception e)
             {
@@ -2610,8 +2603,7 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
         {
             try
             {
-                int flag = AgSc.SYS.tst();
-                return flag;
+                return AgSc.SYS.tst();
             }
             catch (Exception e)
             {
@@ -2967,7 +2959,7 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
                 byte[] DataByte = new byte[1] { 0 };
                 int Len = 0;
 
-                System.Threading.Thread.Sleep(500); //500 ms sleep
+                Thread.Sleep(500); //500 ms sleep
                 if (Channel == 0)
                 {
                     int i = AgSc.SYS.loadWaveformRecallData(ref DataByte, "CHAN1", ref Len);
