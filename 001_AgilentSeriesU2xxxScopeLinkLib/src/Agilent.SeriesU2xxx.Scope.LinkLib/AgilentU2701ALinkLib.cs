@@ -433,13 +433,13 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
                 {
                     double VoltPerDiv = Range/8;
                     double[] VoltPerDivisionList = AgSc.VoltPerDivisionList;
-                    int array_upper_bound = VoltPerDivisionList.Length;
+                    int array_length = VoltPerDivisionList.Length;
                     double VoltPerDivide = 0;
                     VoltPerDiv = Convert.ToDouble(VoltPerDiv.ToString("00000.0000000000"));
                     if (Channel == 2)
                     {
                         int Probe = AgSc.MathChannel.Probe.Value;
-                        if (VoltPerDiv >= VoltPerDivisionList[0] * Probe && VoltPerDiv <= VoltPerDivisionList[array_upper_bound - 1] * Probe)
+                        if (VoltPerDiv >= VoltPerDivisionList[0] * Probe && VoltPerDiv <= VoltPerDivisionList[array_length - 1] * Probe)
                         {
                             AgSc.MathChannel.setVoltPerDiv(VoltPerDiv);
                             OffsetLimit[Channel, 1] = VoltPerDiv * 4;
@@ -455,7 +455,7 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
                     else
                     {
                         int Probe = AgSc.Channels[Channel].Probe.Value;
-                        if (VoltPerDiv >= VoltPerDivisionList[0] * Probe && VoltPerDiv <= VoltPerDivisionList[array_upper_bound - 1] * Probe)
+                        if (VoltPerDiv >= VoltPerDivisionList[0] * Probe && VoltPerDiv <= VoltPerDivisionList[array_length - 1] * Probe)
                         {
                             AgSc.Channels[Channel].setVoltPerDiv(VoltPerDiv);
                             VoltPerDivide = AgSc.Channels[Channel].VoltPerDiv.Value;
@@ -668,9 +668,9 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
             {
                 if (Holdoff >= 0)
                 {
-                    double HoldoffSetValueString = Convert.ToDouble(Holdoff.ToString("00000.0000000000"));
+                    double HoldoffSetValue = Convert.ToDouble(Holdoff.ToString("00000.0000000000"));
                     AgSc.Trigger.setHoldOff(Holdoff);
-                    if (AgSc.Trigger.HoldOff.ValueHW.ToString("00000.0000000000") == HoldoffSetValueString.ToString("00000.0000000000"))
+                    if (AgSc.Trigger.HoldOff.ValueHW.ToString("00000.0000000000") == HoldoffSetValue.ToString("00000.0000000000"))
                     {
                         return true;
                     }
@@ -1353,15 +1353,15 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
         {
             try
             {
-                double OffsetSet = 0;
-                double OffsetGet = 0;
+                double OffsetMax = 0;
+                double OffsetMin = 0;
                 if (Channel == 0 | Channel == 1 | Channel == 2)
                 {
                     if (Channel == 2)
                     {
-                        OffsetSet = OffsetLimit[Channel, 1];
-                        OffsetGet = OffsetLimit[Channel, 0];
-                        if (OffsetGet <= Offset && Offset <= OffsetSet)
+                        OffsetMax = OffsetLimit[Channel, 1];
+                        OffsetMin = OffsetLimit[Channel, 0];
+                        if (OffsetMin <= Offset && Offset <= OffsetMax)
                         {
                             AgSc.MathChannel.setVOffset(Offset);
                             return true;
@@ -1373,9 +1373,9 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
                     }
                     else
                     {
-                        OffsetSet = OffsetLimit[Channel, 1];
-                        OffsetGet = OffsetLimit[Channel, 0];
-                        if (OffsetGet <= Offset && Offset <= OffsetSet)
+                        OffsetMax = OffsetLimit[Channel, 1];
+                        OffsetMin = OffsetLimit[Channel, 0];
+                        if (OffsetMin <= Offset && Offset <= OffsetMax)
                         {
                             AgSc.Channels[Channel].setVOffset(Offset);
                             return true;
@@ -1554,8 +1554,8 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
         {
             try
             {
-                double SetValue = AgSc.TimeBase.TimePerDiv.ValueHW * 10;
-                return Convert.ToDouble(SetValue.ToString("00000.0000000000"));
+                double TimePerRecord = AgSc.TimeBase.TimePerDiv.ValueHW * 10;
+                return Convert.ToDouble(TimePerRecord.ToString("00000.0000000000"));
             }
             catch (Exception e)
             {
@@ -1901,9 +1901,9 @@ namespace Agilent.SeriesU2xxx.Scope.LinkLib
         {
             try
             {
-                double StartTimeSetValueString = Convert.ToDouble(Time.ToString("00000.0000000000"));
-                AgSc.TimeBase.setDelay(StartTimeSetValueString);
-                if (AgSc.TimeBase.Delay.ValueHW.ToString("00000.0000000000") == StartTimeSetValueString.ToString("00000.0000000000"))
+                double StartTimeSetValue = Convert.ToDouble(Time.ToString("00000.0000000000"));
+                AgSc.TimeBase.setDelay(StartTimeSetValue);
+                if (AgSc.TimeBase.Delay.ValueHW.ToString("00000.0000000000") == StartTimeSetValue.ToString("00000.0000000000"))
                 {
                     return true;
                 }
