@@ -132,7 +132,7 @@ namespace Agilent.SeriesU2xxx.Scope.Generic
                 Channels[n - 1].Waveform = new Waveform(data, preamble[4], preamble[5]);
             }
             MathChannel.Compute();
-            bool triggered = Trigger.State.ValueHW; // keeps the copy that Trigger.State.Value answers
+            _ = Trigger.State.ValueHW; // keeps the copy that Trigger.State.Value answers
             return 0;
         }
     }
