@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Example1 (design.md 38), run under Mono as its users run it, on the simulated U2701A.
+    /// Example1, run under Mono as its users run it, on the simulated U2701A.
     /// </summary>
     public class Example1Tests
     {

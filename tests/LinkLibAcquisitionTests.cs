@@ -4,7 +4,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The LinkLib's acquisition jobs (design.md 20, 24 to 29, 34, 37, and the math channel of 4 and 35).
+    /// The LinkLib's acquisition: sample rate and record length, waveforms, measurements, run and abort, auto setup,
+    /// trigger status, the full raw waveform and the math channel.
     /// </summary>
     public class LinkLibAcquisitionTests : ScopeSession
     {

@@ -5,7 +5,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The LinkLib's connection, settings and status jobs (design.md 1 to 19, 21 to 23, 30 to 33, 35, 36).
+    /// The LinkLib's connection, channel, trigger and acquisition settings, errors, calibration, status and registers.
     /// </summary>
     public class LinkLibSettingsTests : ScopeSession
     {
